@@ -2,7 +2,6 @@ using System;
 using Microsoft.SharePoint;
 using OfficeOne.Util;
 using System.Linq;
-using Microsoft.SharePoint.Utilities;
 using OfficeOne.Base;
 using System.IO;
 using System.Text;

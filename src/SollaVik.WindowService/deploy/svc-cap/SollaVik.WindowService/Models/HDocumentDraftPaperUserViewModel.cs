@@ -57,7 +57,7 @@ namespace SollaVik.WindownService
 
         protected override Entity ConvertSPItemFull(SPListItem item)
         {
-            Doc_DocumentDraftUserView entity = new Doc_DocumentDraftUserView()
+            Doc_DocumentDraftPaperUserView entity = new Doc_DocumentDraftPaperUserView()
             {
                 ID = item.ID
             };
@@ -65,7 +65,7 @@ namespace SollaVik.WindownService
             return entity;
         }
 
-        public Dictionary<string, object> ConvertEntityToDictionary(Doc_DocumentDraftUserView entity)
+        public Dictionary<string, object> ConvertEntityToDictionary(Doc_DocumentDraftPaperUserView entity)
         {
             return new Dictionary<string, object>()
             {

@@ -14,7 +14,7 @@ namespace SollaVik.WindownService
 {
     public class HTK_ProcessDetailModel : Model
     {
-        public HTK_ProcessDetailModel(string webUrl) : base(webUrl, "TK_ProcessDetail ")
+        public HTK_ProcessDetailModel(string webUrl) : base(webUrl, "TK_ProcessDetail")
         {
         }
 

@@ -1,0 +1,7 @@
+namespace OfficeOne.Base
+{
+    public class Entity
+    {
+        public int ID { get; set; }
+    }
+}

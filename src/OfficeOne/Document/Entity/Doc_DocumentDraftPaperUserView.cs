@@ -1,0 +1,6 @@
+namespace OfficeOne.Document.Entity
+{
+    public class Doc_DocumentDraftPaperUserView : OfficeOne.Base.Entity
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OfficeOne.Document.Entity
+{
+    public class Doc_DocumentInUserView : OfficeOne.Base.Entity
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OfficeOne.VSystem.Entity
+{
+    public class SYS_DataChange : OfficeOne.Base.Entity
+    {
+    }
+}
