@@ -14,33 +14,33 @@ namespace BackEnd.Tests
         private const string WebUrl = "http://localhost/site1";
 
         // List, status field, open value, closed values, date field, the value UpdateStatus writes,
-        // whether the query still finds an item holding it, and the model's two calls.
+        // and the model's two calls.
         public static IEnumerable<object[]> CloseModels()
         {
-            yield return Row("Doc_DocumentIn", "DocumentStatus", "1", new[] { "5", "6" }, "PromulgateDate", "5", false,
+            yield return Row("Doc_DocumentIn", "DocumentStatus", "1", new[] { "5", "6" }, "PromulgateDate", "5",
                 web => new HDocumentInModel(web).GetAllNotFinish(), (web, id) => new HDocumentInModel(web).UpdateStatus(id));
-            yield return Row("Doc_DocumentInUserView", "PrivateStatus", "1", new[] { "5", "6" }, "DocumentIn_x003a_PromulgateDate", "5", false,
+            yield return Row("Doc_DocumentInUserView", "PrivateStatus", "1", new[] { "5", "6" }, "DocumentIn_x003a_PromulgateDate", "5",
                 web => new HDocumentInUserViewModel(web).GetAllNotFinish(), (web, id) => new HDocumentInUserViewModel(web).UpdateStatus(id));
-            yield return Row("Doc_DocumentDraftPaper", "DocStatus", "1;#Draft", new[] { "9;#Signed", "10;#Issued" }, "StartSigningDate", "10;#", false,
+            yield return Row("Doc_DocumentDraftPaper", "DocStatus", "1;#Draft", new[] { "9;#Signed", "10;#Issued" }, "StartSigningDate", "10;#",
                 web => new HDocumentDraftPaperModel(web).GetAllNotFinish(), (web, id) => new HDocumentDraftPaperModel(web).UpdateStatus(id));
-            yield return Row("Doc_DocumentDraftPaperUserView", "SignStatus", "1", new[] { "9", "10" }, "DocumentDraft_x003a_StartSigning", "10", false,
+            yield return Row("Doc_DocumentDraftPaperUserView", "SignStatus", "1", new[] { "9", "10" }, "DocumentDraft_x003a_StartSigning", "10",
                 web => new HDocumentDraftPaperUserViewModel(web).GetAllNotFinish(), (web, id) => new HDocumentDraftPaperUserViewModel(web).UpdateStatus(id));
-            yield return Row("TK_Task", "TK_TaskStatus", "1", new[] { "2" }, "DateCreate", "10", true,
+            yield return Row("TK_Task", "TK_TaskStatus", "1", new[] { "2" }, "DateCreate", "2",
                 web => new HTK_TaskModel(web).GetAllNotFinish(), (web, id) => new HTK_TaskModel(web).UpdateStatus(id));
-            yield return Row("TK_ProcessDetail", "TaskStatus", "1", new[] { "2" }, "TK_Task_x003a_DateCreate", "2", false,
+            yield return Row("TK_ProcessDetail", "TaskStatus", "1", new[] { "2" }, "TK_Task_x003a_DateCreate", "2",
                 web => new HTK_ProcessDetailModel(web).GetAllNotFinish(), (web, id) => new HTK_ProcessDetailModel(web).UpdateStatus(id));
         }
 
         private static object[] Row(string list, string statusField, string open, string[] closed, string dateField, string written,
-            bool stillFound, Func<string, IEnumerable<Entity>> getAllNotFinish, Func<string, int, bool> updateStatus)
+            Func<string, IEnumerable<Entity>> getAllNotFinish, Func<string, int, bool> updateStatus)
         {
-            return new object[] { list, statusField, open, closed, dateField, written, stillFound, getAllNotFinish, updateStatus };
+            return new object[] { list, statusField, open, closed, dateField, written, getAllNotFinish, updateStatus };
         }
 
         [Theory]
         [MemberData(nameof(CloseModels))]
         public void CloseModelFindsUnfinishedItemsBefore2017AndClosesThem(string list, string statusField, string open, string[] closed,
-            string dateField, string written, bool stillFound, Func<string, IEnumerable<Entity>> getAllNotFinish, Func<string, int, bool> updateStatus)
+            string dateField, string written, Func<string, IEnumerable<Entity>> getAllNotFinish, Func<string, int, bool> updateStatus)
         {
             using (Farm farm = new Farm())
             {
@@ -56,7 +56,7 @@ namespace BackEnd.Tests
 
                 Assert.True(updateStatus(WebUrl, 1));
                 Assert.Contains(statusField + "=" + written, File.ReadAllLines(farm.ItemPath(folder + "/2016", 1)));
-                Assert.Equal(stillFound, getAllNotFinish(WebUrl).Any());
+                Assert.Empty(getAllNotFinish(WebUrl));
                 Assert.False(updateStatus(WebUrl, 0));
                 Assert.False(updateStatus(WebUrl, 99));
             }

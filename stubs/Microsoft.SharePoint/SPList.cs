@@ -134,7 +134,7 @@ namespace Microsoft.SharePoint
         public SPFolder Folder { get; set; }
     }
 
-    public class SPListItemCollection : IEnumerable<SPListItem>
+    public class SPListItemCollection : IEnumerable
     {
         private readonly List<SPListItem> items;
 
@@ -148,14 +148,9 @@ namespace Microsoft.SharePoint
             get { return items.Count; }
         }
 
-        public IEnumerator<SPListItem> GetEnumerator()
+        public IEnumerator GetEnumerator()
         {
             return items.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 }

@@ -24,7 +24,12 @@ namespace OfficeOne.Base
 
         public List<Entity> GetItems(SPQuery query, BaseConst.ConvertType convertType)
         {
-            return GetItems(Common.GetSPListByURL(ListUrl), query).Select(item => ConvertSPItemFull(item)).ToList();
+            SPList list = Common.GetSPListByURL(ListUrl);
+            using (list.ParentWeb.Site)
+            using (list.ParentWeb)
+            {
+                return GetItems(list, query).Cast<SPListItem>().Select(item => ConvertSPItemFull(item)).ToList();
+            }
         }
 
         public List<Entity> GetItems(SPQuery query, BaseConst.ConvertType convertType, int rowLimit)
@@ -41,20 +46,25 @@ namespace OfficeOne.Base
         // Writes the values into item id and answers its ID; a missing item throws.
         public int UpdateSPItem(int id, Dictionary<string, object> itemValues, bool isSystemUpdate)
         {
-            SPListItem item = Common.GetSPListByURL(ListUrl).GetItemById(id);
-            foreach (KeyValuePair<string, object> itemValue in itemValues)
+            SPList list = Common.GetSPListByURL(ListUrl);
+            using (list.ParentWeb.Site)
+            using (list.ParentWeb)
             {
-                item[itemValue.Key] = itemValue.Value;
+                SPListItem item = list.GetItemById(id);
+                foreach (KeyValuePair<string, object> itemValue in itemValues)
+                {
+                    item[itemValue.Key] = itemValue.Value;
+                }
+                if (isSystemUpdate)
+                {
+                    item.SystemUpdate();
+                }
+                else
+                {
+                    item.Update();
+                }
+                return item.ID;
             }
-            if (isSystemUpdate)
-            {
-                item.SystemUpdate();
-            }
-            else
-            {
-                item.Update();
-            }
-            return item.ID;
         }
     }
 }

@@ -73,7 +73,7 @@ namespace SollaVik.WindownService
                     return false;
                 }
                 Dictionary<string, object> itemValues = new Dictionary<string, object>();
-                itemValues.Add("TK_TaskStatus", 10);
+                itemValues.Add("TK_TaskStatus", 2);
                 return UpdateSPItem(id, itemValues, false) > 0 ? true : false;
             }
             catch (Exception)
