@@ -193,8 +193,8 @@ namespace RalroVia.WindownService
         public static void WriteLog(string msg)
         {
             DateTime dtNow = DateTime.Now;
-            string pathB2 = @"C:\DIV\LogMoveFolderRENRIREN_" + dtNow.ToString("yyyyMMdd") + ".txt";
-            using (StreamWriter w = new StreamWriter(pathB2, true))
+            string logPath = @"C:\DIV\LogMoveFolderRENRIREN_" + dtNow.ToString("yyyyMMdd") + ".txt";
+            using (StreamWriter w = new StreamWriter(logPath, true))
             {
                 w.WriteLine(dtNow + "--" + msg);
             }

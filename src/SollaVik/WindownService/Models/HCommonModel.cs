@@ -47,15 +47,15 @@ namespace SollaVik.WindownService
             {
                 case SPFileSystemObjectType.Folder:
                     {
-                        string fromUrl = string.Format(@"{0}/{1}{2}", item.ParentList.RootFolder.Url, path, item.Folder.Name);
-                        item.Folder.MoveTo(fromUrl);                        
+                        string toUrl = string.Format(@"{0}/{1}{2}", item.ParentList.RootFolder.Url, path, item.Folder.Name);
+                        item.Folder.MoveTo(toUrl);                        
                         break;
                     }                
                 case SPFileSystemObjectType.File:
                     {
                         SPFile file = item.Web.GetFile(item.Url);                        
-                        string fromUrl = string.Format(@"{0}/{1}{2}_.000", item.ParentList.RootFolder.Url, path, item.ID);                        
-                        file.MoveTo(fromUrl);
+                        string toUrl = string.Format(@"{0}/{1}{2}_.000", item.ParentList.RootFolder.Url, path, item.ID);                        
+                        file.MoveTo(toUrl);
                         break;
                     }                
             }

@@ -51,10 +51,10 @@ namespace SollaVik.WindownService
         }
         protected override OfficeOne.Base.Entity ConvertSPItemFull(Microsoft.SharePoint.SPListItem item)
         {
-            TK_Task outGoOffice = new TK_Task();
-            outGoOffice.ID = item.ID;
+            TK_Task entity = new TK_Task();
+            entity.ID = item.ID;
 
-            return outGoOffice;
+            return entity;
         }
         public Dictionary<string, object> ConvertEntityToDictionary(TK_Task entity)
         {
