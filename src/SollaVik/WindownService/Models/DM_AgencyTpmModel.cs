@@ -29,10 +29,7 @@ namespace SollaVik.WindownService
             strQuery.Append("</OrderBy>");
 
             query.Query = strQuery.ToString();
-
-            SPQuery spQuery = new SPQuery() { Query = strQuery.ToString() };
-            List<Entity> ss = base.GetItems(spQuery, ConvType);
-            return ss.Cast<DM_Agency>().ToList();
+            return base.GetItems(query, ConvType).Cast<DM_Agency>().ToList();
         }
 
 

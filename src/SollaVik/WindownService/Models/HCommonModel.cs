@@ -103,8 +103,7 @@ namespace SollaVik.WindownService
             query.Query = strQuery.ToString();
             query.ViewFields = "<FieldRef Name='ID' />";
             query.RowLimit = 10000;
-            SPListItemCollection spItems = this.GetItems(Common.GetSPListByURL(this.ListUrl),query);
-            return spItems;
+            return this.GetItems(Common.GetSPListByURL(this.ListUrl),query);
         }
 
         public SPListItemCollection GetAllDocInUserView(DateTime? dateFrom = null)
@@ -133,8 +132,7 @@ namespace SollaVik.WindownService
             query.Query = strQuery.ToString();
             query.RowLimit = 10000;
             query.ViewFields = "<FieldRef Name='ID' /><FieldRef Name='Employee' />";
-            SPListItemCollection spItems = this.GetItems(Common.GetSPListByURL(this.ListUrl), query);
-            return spItems;
+            return this.GetItems(Common.GetSPListByURL(this.ListUrl), query);
         }
     }
 }

@@ -44,8 +44,7 @@ namespace SollaVik.WindownService
             query.Query = strQuery.ToString();
             query.ViewFields = GetViewFieldsFull();
             query.RowLimit = 2000;
-            List<Entity> ss = base.GetItems(query, ConvType, 2000);
-            return ss.Cast<Doc_DocumentDraftPaper>().ToList();
+            return base.GetItems(query, ConvType, 2000).Cast<Doc_DocumentDraftPaper>().ToList();
         }
         public string GetViewFieldsFull()
         {

@@ -42,8 +42,7 @@ namespace SollaVik.WindownService
             query.Query = strQuery.ToString();
             query.ViewFields = GetViewFieldsFull();
             query.RowLimit = 2000;
-            List<Entity> ss = base.GetItems(query, ConvType, 2000);
-            return ss.Cast<TK_Task>().ToList();
+            return base.GetItems(query, ConvType, 2000).Cast<TK_Task>().ToList();
         }
         public string GetViewFieldsFull()
         {

@@ -38,8 +38,7 @@ namespace SollaVik.WindownService
             query.Query = strQuery.ToString();
             query.ViewFields = GetViewFieldsFull();
             query.RowLimit = 2000;
-            List<Entity> listResutl = GetItems(query, BaseConst.ConvertType.Full, 2000);
-            return listResutl.Cast<TK_Task>().ToList();
+            return GetItems(query, BaseConst.ConvertType.Full, 2000).Cast<TK_Task>().ToList();
         }
 
 
@@ -74,7 +73,7 @@ namespace SollaVik.WindownService
                 }
                 Dictionary<string, object> itemValues = new Dictionary<string, object>();
                 itemValues.Add("TK_TaskStatus", 2);
-                return UpdateSPItem(id, itemValues, false) > 0 ? true : false;
+                return UpdateSPItem(id, itemValues, false) > 0;
             }
             catch (Exception)
             {
