@@ -126,8 +126,8 @@ namespace RalroVia.WindownService
                                 {
                                     continue;
                                 }
-                                modelCommon.EnsureFolder(folderName + "/F_Online");
-                                modelCommon.MoveItemTo(item, folderName + "/F_Online/");
+                                modelCommon.EnsureFolder(folderName + "/" + Folder_Online);
+                                modelCommon.MoveItemTo(item, folderName + "/" + Folder_Online + "/");
                             }
                             if (itemCols.Count < 10000)
                             {
@@ -145,7 +145,7 @@ namespace RalroVia.WindownService
                             modelCommon.EnsureFolder(Folder_Online);
                             foreach (SPListItem item in itemCols)
                             {
-                                modelCommon.MoveItemTo(item, "F_Online/");
+                                modelCommon.MoveItemTo(item, Folder_Online + "/");
                             }
                             if (itemCols.Count < 10000)
                             {

@@ -85,7 +85,7 @@ namespace SollaVik.WindownService
             if (dateFrom != null)
             {
                 strQuery.Insert(0, "<And>");
-                strQuery.Append("<Geq><FieldRef Name='" + fieldName + "' /><Value IncludeTimeValue='FALSE' Type='DateTime'>" + string.Format("{0:yyyy-MM-ddTHH:mm:ssZ}", dateFrom) + "</Value></Geq>");
+                strQuery.Append("<Geq><FieldRef Name='" + fieldName + "' /><Value IncludeTimeValue='FALSE' Type='DateTime'>" + string.Format(BaseConst.SPDateFormat, dateFrom) + "</Value></Geq>");
                 strQuery.Append("</And>");
             }
             strQuery.Insert(0, "<And>");
@@ -115,7 +115,7 @@ namespace SollaVik.WindownService
             if(dateFrom != null)
             {
                 strQuery.Insert(0, "<And>");
-                strQuery.Append("<Geq><FieldRef Name='Created' /><Value IncludeTimeValue='FALSE' Type='DateTime'>" + string.Format("{0:yyyy-MM-ddTHH:mm:ssZ}", dateFrom) + "</Value></Geq>");
+                strQuery.Append("<Geq><FieldRef Name='Created' /><Value IncludeTimeValue='FALSE' Type='DateTime'>" + string.Format(BaseConst.SPDateFormat, dateFrom) + "</Value></Geq>");
                 strQuery.Append("</And>");
                 strQuery.Insert(0, "<And>");
                 strQuery.Append("<Contains><FieldRef Name='FileDirRef' /><Value Type='Text'>Y2017</Value></Contains>");
